@@ -202,9 +202,9 @@ namespace Dbasic
 						tdRunning = Thread.CurrentThread;
 						b4pdir = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
 						cPPC = "true";
-						if (b4pdir.StartsWith(@"file:\")) 
+						if (b4pdir.StartsWith(@"file:\") || b4pdir.StartsWith("file:/")) 
 						{
-							b4pdir = b4pdir.Remove(0,6);
+							b4pdir = b4pdir.Remove(0, b4pdir.StartsWith("file:/") ? 5 : 6);
 							if (Environment.OSVersion.Platform != PlatformID.WinCE) 
 								cPPC = "false";
 						}

@@ -1,0 +1,116 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Dbasic;
+using Dbasic.EnhancedControls;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class Apod : IDisposable
+{
+	public static readonly string Dir = Path.GetDirectoryName(new Uri(typeof(b4p).Assembly.CodeBase).LocalPath);
+	public static readonly string Saved = Path.Combine(Dir, "saved");
+	public b4p Program;
+	public CEnhancedForm Main;
+	private Thread thread;
+
+	public Apod()
+	{
+		thread = new Thread(delegate() { new b4p(new string[0]); });
+		thread.SetApartmentState(ApartmentState.STA);
+		thread.Start();
+		Main = (CEnhancedForm)Wait(() => Find(f => f is CEnhancedForm && ((CEnhancedForm)f).name == "_frmmain"));
+		Program = (b4p)typeof(CEnhancedForm).GetField("program", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Main);
+	}
+
+	public static void Clean()
+	{
+		if (Directory.Exists(Saved))
+			Directory.Delete(Saved, true);
+		File.Delete(Path.Combine(Dir, "apod.ini"));
+	}
+
+	public static void SavePicture(string day, int width, int height)
+	{
+		Directory.CreateDirectory(Saved);
+		using (Bitmap bitmap = new Bitmap(width, height))
+		using (FileStream stream = File.Create(Path.Combine(Saved, "ap" + day + ".jpg")))
+			bitmap.Save(stream, ImageFormat.Jpeg);
+		File.WriteAllText(Path.Combine(Saved, "ap" + day + ".txt"), "TEXT OF " + day);
+	}
+
+	public static T Wait<T>(Func<T> find) where T : class
+	{
+		for (int i = 0; i < 300; i++)
+		{
+			try
+			{
+				T found = find();
+				if (found != null)
+					return found;
+			}
+			catch (InvalidOperationException)
+			{
+			}
+			Thread.Sleep(100);
+		}
+		throw new TimeoutException();
+	}
+
+	public static Form Find(Func<Form, bool> match)
+	{
+		return Application.OpenForms.Cast<Form>().FirstOrDefault(f => !f.IsDisposed && f.Visible && match(f));
+	}
+
+	public T Get<T>(string name)
+	{
+		return (T)Program.htControls[name];
+	}
+
+	public void Do(Action action)
+	{
+		Main.Invoke(action);
+	}
+
+	public void Begin(Action action)
+	{
+		Main.BeginInvoke(action);
+	}
+
+	public void Click(Control control)
+	{
+		Do(() => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty }));
+	}
+
+	public void Menu(string name)
+	{
+		Do(() => Get<MenuItem>(name).PerformClick());
+	}
+
+	public string Answer(DialogResult result)
+	{
+		Form box = Wait(() => Find(f => f.GetType().Name == "MessageBoxForm"));
+		string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+		box.Invoke(new Action(() => box.DialogResult = result));
+		Wait(() => Find(f => f == box) == null ? box : null);
+		return text;
+	}
+
+	public bool Ended
+	{
+		get { return thread.Join(10000); }
+	}
+
+	public void Dispose()
+	{
+		if (thread.IsAlive)
+			Do(() => Program.CloseProgram());
+		Assert.True(Ended);
+	}
+}

@@ -27,7 +27,7 @@ namespace TextToCode
 		public Bitmap GetBitmapFromString(object image)
 		{
 			if (image is Bitmap)
-				return (Bitmap)image;
+				return new Bitmap((Bitmap)image);
 			using (Stream stream = File.OpenRead((string)image))
 				return CopyBitmap(stream);
 		}

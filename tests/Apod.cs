@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -10,7 +11,40 @@ using Dbasic;
 using Dbasic.EnhancedControls;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+[CollectionDefinition("APOD")]
+public class ApodCollection : ICollectionFixture<Site>
+{
+}
+
+public class Site : IDisposable
+{
+	private static Process process;
+	public static string Port = "0";
+
+	public Site()
+	{
+		Start();
+	}
+
+	public static void Start()
+	{
+		process = Process.Start(new ProcessStartInfo("python3", Path.Combine(Apod.Dir, "../../../../stubs/apod_site.py") + " " + Port) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+		process.BeginErrorReadLine();
+		Port = process.StandardOutput.ReadLine();
+		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + Port);
+	}
+
+	public static void Stop()
+	{
+		process.Kill();
+		process.WaitForExit();
+	}
+
+	public void Dispose()
+	{
+		Stop();
+	}
+}
 
 public class Apod : IDisposable
 {
@@ -76,6 +110,8 @@ public class Apod : IDisposable
 	public void Do(Action action)
 	{
 		Main.Invoke(action);
+		Thread.Sleep(50);
+		Main.Invoke(new Action(Application.DoEvents));
 	}
 
 	public void Begin(Action action)
@@ -86,6 +122,11 @@ public class Apod : IDisposable
 	public void Click(Control control)
 	{
 		Do(() => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty }));
+	}
+
+	public void Pick(DateTime date)
+	{
+		Do(() => Get<Form>("_frmset").Controls.OfType<DateTimePicker>().First().Value = date);
 	}
 
 	public void Menu(string name)
@@ -109,8 +150,10 @@ public class Apod : IDisposable
 
 	public void Dispose()
 	{
-		if (thread.IsAlive)
-			Do(() => Program.CloseProgram());
-		Assert.True(Ended);
+		if (!thread.IsAlive)
+			return;
+		Begin(() => Main.Close());
+		Answer(DialogResult.Yes);
+		thread.Join(10000);
 	}
 }

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Dbasic.EnhancedControls;
 using Xunit;
 
+[Collection("APOD")]
 public class StartTests
 {
 	public StartTests()

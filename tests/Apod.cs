@@ -119,9 +119,19 @@ public class Apod : IDisposable
 		Main.BeginInvoke(action);
 	}
 
+	public void Raise(Control control, string method, EventArgs e)
+	{
+		Do(() => typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e }));
+	}
+
 	public void Click(Control control)
 	{
-		Do(() => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty }));
+		Raise(control, "OnClick", EventArgs.Empty);
+	}
+
+	public void Key(Keys key)
+	{
+		Raise(Main, "OnKeyDown", new KeyEventArgs(key));
 	}
 
 	public void Pick(DateTime date)

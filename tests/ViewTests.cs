@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using Dbasic.EnhancedControls;
 using Xunit;
@@ -53,12 +52,11 @@ public class ViewTests
 	{
 		using (Apod app = new Apod())
 		{
-			MethodInfo keyDown = typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance);
 			string[] titles = new string[5];
 			Keys[] keys = { Keys.Up, Keys.Right, Keys.Left, Keys.Down, Keys.Enter };
 			for (int i = 0; i < keys.Length; i++)
 			{
-				app.Do(() => keyDown.Invoke(app.Main, new object[] { new KeyEventArgs(keys[i]) }));
+				app.Key(keys[i]);
 				titles[i] = app.Main.Text.Substring(7);
 			}
 			Assert.Equal(new[] { "Jun 22, 1995", "Jun 20, 1995", "Jun 22, 1995", "Jun 20, 1995", "Jun 21, 1995" }, titles);
@@ -72,7 +70,7 @@ public class ViewTests
 		using (Apod app = new Apod())
 		{
 			KeyPressEventArgs press = new KeyPressEventArgs('x');
-			app.Do(() => typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(app.Get<TextBox>("_txtapod"), new object[] { press }));
+			app.Raise(app.Get<TextBox>("_txtapod"), "OnKeyPress", press);
 			Assert.True(press.Handled);
 		}
 	}
@@ -116,7 +114,7 @@ public class ViewTests
 			app.Begin(() => app.Main.Close());
 			Assert.Equal("Sure to close APOD?", app.Answer(DialogResult.No));
 			Assert.True(app.Main.Visible);
-			app.Do(() => typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(app.Main, new object[] { new KeyEventArgs(Keys.Up) }));
+			app.Key(Keys.Up);
 			app.Begin(() => app.Main.Close());
 			app.Answer(DialogResult.Yes);
 			Assert.True(app.Ended);

@@ -74,8 +74,8 @@ public class SiteTests
 			Assert.Empty(list.Items);
 			app.Do(() => app.Get<TextBox>("_txtkey").Text = "comet");
 			app.Do(() => app.Get<Button>("_buttsearch").PerformClick());
-			Assert.Equal(new[] { "2007 January 22 - The Magnificent Tail of Comet McNaught", "2007 November 10 - A Tale of Comet Holmes" }, list.Items.Cast<string>());
-			app.Do(() => list.SelectedIndex = 0);
+			Assert.Equal(new[] { "1997 April 1 - Three Great Comets", "2007 January 22 - The Magnificent Tail of Comet McNaught", "2007 November 10 - A Tale of Comet Holmes" }, list.Items.Cast<string>());
+			app.Do(() => list.SelectedIndex = 1);
 			app.Menu("_mnudone");
 			app.Menu("_mnugo");
 			Assert.Equal("APOD - Jan 22, 2007", app.Main.Text);

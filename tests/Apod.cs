@@ -59,7 +59,7 @@ public class Apod : IDisposable
 		thread = new Thread(delegate() { new b4p(new string[0]); });
 		thread.SetApartmentState(ApartmentState.STA);
 		thread.Start();
-		Main = (CEnhancedForm)Wait(() => Find(f => f is CEnhancedForm && ((CEnhancedForm)f).name == "_frmmain"));
+		Main = (CEnhancedForm)Wait(() => Find(f => f is CEnhancedForm && ((CEnhancedForm)f).name == "_frmmain" && f.InvokeRequired));
 		Program = (b4p)typeof(CEnhancedForm).GetField("program", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Main);
 	}
 

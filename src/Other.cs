@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.IO;
+using System.Windows.Forms;
 using Dbasic;
 using Dbasic.sdkCopy;
 
@@ -47,8 +48,10 @@ namespace TextToCode
 		public string[] GetControls(string formName)
 		{
 			ArrayList names = new ArrayList();
-			foreach (string key in program.htControls.Keys)
-				names.Add(key.Substring(1));
+			object form = program.htControls["_" + formName.ToLower(b4p.cul)];
+			foreach (DictionaryEntry entry in program.htControls)
+				if (formName == "" || entry.Value is Control && entry.Value != form && ((Control)entry.Value).FindForm() == form)
+					names.Add(((string)entry.Key).Substring(1));
 			return (string[])names.ToArray(typeof(string));
 		}
 

@@ -91,7 +91,7 @@ namespace Dbasic
     {
       new b4p(args);
     }
-    private string var_imgext = "";
+    private string var_imgext = ".jpg";
     private string var_fg = "";
     private string var_credit = "";
     private string var_img_w = "";
@@ -426,11 +426,12 @@ namespace Dbasic
 									var_pointer = (end + 1).ToString(cul);
 									string entry = Other.SubString(var_x, start + startLength, end - start - startLength) + "\r\n";
 									string link = _getsection(entry.ToLower(cul), "<a href=\"", "\">");
-									if (link.IndexOf(".html", 0) > -1)
-										_allinks.Add("http://antwrp.gsfc.nasa.gov/apod/" + link);
 									string title = _getsection(entry, "APOD: ", "</a>");
-									if (!CompareEqual(title, ""))
+									if (link.IndexOf(".html", 0) > -1 && !CompareEqual(title, ""))
+									{
+										_allinks.Add("http://antwrp.gsfc.nasa.gov/apod/" + link);
 										_lstsearch.Items.Add(title);
+									}
 								}
 								else
 									start = -1;
@@ -671,7 +672,7 @@ namespace Dbasic
 					try
 					{
 						if (CompareEqual(var_x, ""))
-							return "";
+							return "false";
 						explanation = _getsection(var_x, "<b> Explanation: </b>", "<p>");
 						if (CompareEqual(explanation, ""))
 							explanation = _getsection(var_x, "<b>Explanation:</b>", "<p>");
@@ -701,7 +702,8 @@ namespace Dbasic
 						else
 							var_credit = "Copyrighted";
 						_txtapod.Text = title.ToUpper(cul) + "\r\n\r\n" + explanation + "\r\n\r\nImage is " + var_credit;
-						_getapodimage1(imageUrl);
+						if (CompareEqual(_getapodimage1(imageUrl), "false"))
+							return "false";
 						_dz.Image = (Bitmap)_obj.Value;
 						if (!_chkmonth.Checked)
 						{
@@ -988,9 +990,11 @@ namespace Dbasic
 						{
 							dateFormat = "yyMM";
 							var_url = "http://antwrp.gsfc.nasa.gov/apod/ap" + new DateTime((long)_dtpick.Value).ToString(dateFormat, cul) + ((int)day).ToString("d2", cul) + ".html";
-							_parsedatefile(_gethtmldata(var_url));
-							_getpicturedate(Path.GetFileName(var_url));
-							_saveimage();
+							if (!CompareEqual(_parsedatefile(_gethtmldata(var_url)), "false"))
+							{
+								_getpicturedate(Path.GetFileName(var_url));
+								_saveimage();
+							}
 							_labprg.Width = (int)(240d * Num(var_fg) / lastDay * day + 1d);
 							Application.DoEvents();
 						}
@@ -1318,7 +1322,7 @@ namespace Dbasic
 							err_getapodimage1 = 0;
 							System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
 							MessageBox.Show("Device is offline or service or desired image not currently available.", " APOD", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
-							return "";
+							return "false";
 						}
 						errorLabel = 1;
 						System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
@@ -1524,11 +1528,12 @@ namespace Dbasic
 									var_pointer = (end + 1).ToString(cul);
 									string entry = Other.SubString(var_x, start + startLength, end - start - startLength) + "\r\n";
 									string link = _getsection(entry.ToLower(cul), "<a href=", ">");
-									if (link.IndexOf(".html", 0) > -1)
-										_allinks.Add(link);
 									string title = _getsection(entry, "APOD: ", "\r\n");
-									if (!CompareEqual(title, ""))
+									if (link.IndexOf(".html", 0) > -1 && !CompareEqual(title, ""))
+									{
+										_allinks.Add(link);
 										_lstsearch.Items.Add(title);
+									}
 								}
 								else
 									start = -1;

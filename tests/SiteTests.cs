@@ -180,7 +180,7 @@ public class SiteTests
 	}
 
 	[Fact]
-	public void SavingJune1995SavesEveryDayFromThe20th()
+	public void SavingAMonthSavesEveryDayThatTheSiteHas()
 	{
 		using (Apod app = new Apod())
 		{
@@ -194,6 +194,15 @@ public class SiteTests
 			Assert.StartsWith(" MARS FROM VIKING ", File.ReadAllText(Path.Combine(Apod.Saved, "ap950630.txt")));
 			Assert.False(app.Get<CheckBox>("_chkmonth").Checked);
 			Assert.False(app.Get<Label>("_labprg").Visible);
+			app.Menu("_mnuset");
+			app.Pick(new DateTime(2007, 2, 3));
+			app.Click(app.Get<CheckBox>("_chkmonth"));
+			app.Menu("_mnudone");
+			app.Begin(() => app.Get<MenuItem>("_mnugo").PerformClick());
+			for (int day = 1; day < 28; day++)
+				Assert.Equal("Device is offline or service not currently available.", app.Answer(DialogResult.OK));
+			Apod.Wait(() => app.Get<CheckBox>("_chkmonth").Checked ? null : "");
+			Assert.Equal(days.Concat(new[] { "ap070203" }).SelectMany(day => new[] { day + ".jpg", day + ".txt" }).OrderBy(name => name), Directory.GetFiles(Apod.Saved).Select(Path.GetFileName).OrderBy(name => name));
 		}
 	}
 }

@@ -48,7 +48,7 @@ namespace TextToCode
 		public string[] GetControls(string formName)
 		{
 			ArrayList names = new ArrayList();
-			object form = program.htControls["_" + formName.ToLower(b4p.cul)];
+			object form = program.CEnhancedObject.GetControlStringOrRef(formName);
 			foreach (DictionaryEntry entry in program.htControls)
 				if (formName == "" || entry.Value is Control && entry.Value != form && ((Control)entry.Value).FindForm() == form)
 					names.Add(((string)entry.Key).Substring(1));

@@ -550,7 +550,7 @@ namespace Dbasic
 					int errorLabel = 0;
 					try
 					{
-						if (err_isonline > 0 && err_isonline == 1)
+						if (err_isonline == 1)
 						{
 							err_isonline = 0;
 							return "false";
@@ -1317,7 +1317,7 @@ namespace Dbasic
 					int errorLabel = 0;
 					try
 					{
-						if (err_getapodimage1 > 0 && err_getapodimage1 == 1)
+						if (err_getapodimage1 == 1)
 						{
 							err_getapodimage1 = 0;
 							System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;

@@ -1407,7 +1407,7 @@ namespace Dbasic
 				{
 					try
 					{
-						_dtpick.Value = (double)DateTime.Now.Ticks;
+						_dtpick.Value = DateTime.Now.Ticks;
 						return "";
 					}
 					catch (Exception ex)
@@ -1442,11 +1442,11 @@ namespace Dbasic
 				{
 					try
 					{
-						if ((double)_dtpick.Value / 8.64e+11 < 728459d)
+						if (_dtpick.Value / TimeSpan.TicksPerDay < 728459d)
 							_dtpick.Value = 6.29388576e+17;
-						if ((double)_dtpick.Value > DateTime.Now.Ticks)
-							_dtpick.Value = (double)DateTime.Now.Ticks;
-						if ((double)_dtpick.Value > DateTime.Now.Ticks - 8.64e+11)
+						if (_dtpick.Value > DateTime.Now.Ticks)
+							_dtpick.Value = DateTime.Now.Ticks;
+						if (_dtpick.Value > DateTime.Now.Ticks - TimeSpan.TicksPerDay)
 							var_url = "http://antwrp.gsfc.nasa.gov/apod/astropix.html";
 						else
 							var_url = "http://antwrp.gsfc.nasa.gov/apod/ap" + new DateTime((long)_dtpick.Value).ToString(dateFormat, cul) + ".html";
